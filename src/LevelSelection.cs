@@ -128,6 +128,7 @@ public class LevelSelection : MonoBehaviour
         MyCam.transform.position = tempCamPos;
         // Auto-shows the objective when the 2 s path tween ends, unless a tap already opened it.
         Invoke("AutoObjective", 2);
+        showfreegift();
     }
     void AutoObjective()
     {

@@ -62,7 +62,7 @@ public class Menu : MonoBehaviour
     {
         if (BGSoundManager.instance)
         {
-            if (!BGSoundManager.instance.Sources[0])
+            if (!BGSoundManager.instance.Sources[0].isPlaying)
             {
                 BGSoundManager.instance.Sources[0].Play();
                 BGSoundManager.instance.Sources[1].Stop();
@@ -114,6 +114,11 @@ public class Menu : MonoBehaviour
         tweenDone = true;
         TitleSetup.SetActive(true);
         iTween.ScaleFrom(Title.gameObject, iTween.Hash("scale", new Vector3(2.5f, 2.5f, 2.5f), "time", 1, "delay", 0));
+    }
+
+    void moveFlare()
+    {
+        iTween.MoveTo(FlarePos.gameObject, iTween.Hash("position", Title.position, "time", 1));
     }
 
     void DelayedMove()

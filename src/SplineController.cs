@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SplineController : MonoBehaviour
+{
+    public Rigidbody engineRb;
+}

@@ -85,17 +85,20 @@ public static class Host
         GameObject g = Find(name);
         Transform t = g.transform;
         string line = name + ": " + (g.activeInHierarchy ? "active" : "inactive") + ", position " + t.position + ", scale " + t.localScale + ", forward " + t.forward;
-        if (g.GetComponent<Text>())
+        Text text = g.GetComponent<Text>();
+        Image image = g.GetComponent<Image>();
+        AudioSource audio = g.GetComponent<AudioSource>();
+        if (text)
         {
-            line += ", text \"" + g.GetComponent<Text>().text + "\"";
+            line += ", text \"" + text.text + "\"";
         }
-        if (g.GetComponent<Image>())
+        if (image)
         {
-            line += string.Format(CultureInfo.InvariantCulture, ", fill {0:0.00}, alpha {1:0.00}", g.GetComponent<Image>().fillAmount, g.GetComponent<Image>().color.a);
+            line += string.Format(CultureInfo.InvariantCulture, ", fill {0:0.00}, alpha {1:0.00}", image.fillAmount, image.color.a);
         }
-        if (g.GetComponent<AudioSource>())
+        if (audio)
         {
-            line += g.GetComponent<AudioSource>().isPlaying ? ", playing" : ", not playing";
+            line += audio.isPlaying ? ", playing" : ", not playing";
         }
         Console.WriteLine(line);
     }
@@ -167,8 +170,9 @@ public static class Host
     static void BuildPersistent()
     {
         GameObject fader = Make("SceneFader");
-        fader.AddComponent<SceneFader>().FadeImage = fader.AddComponent<Image>();
-        fader.GetComponent<Image>().color = new Color(0, 0, 0, 1);
+        Image black = fader.AddComponent<Image>();
+        black.color = new Color(0, 0, 0, 1);
+        fader.AddComponent<SceneFader>().FadeImage = black;
         GameObject sound = Make("BGSoundManager");
         sound.AddComponent<BGSoundManager>().Sources = new[] { Make("MenuMusic", sound).AddComponent<AudioSource>(), Make("GameMusic", sound).AddComponent<AudioSource>() };
         Make("AdsManager").AddComponent<AdsManager>();

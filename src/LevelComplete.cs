@@ -103,9 +103,8 @@ public class LevelComplete : MonoBehaviour
             iTween.ScaleFrom(AllButtons[i], iTween.Hash("x", .4f, "time", 1, "easetype", iTween.EaseType.easeOutElastic));
         }
         AdsManager.Instance.SetStatusWithDelay(ReachedPage.LevelComplete, AdsManager.Instance.levelCompleteAdDelay, 0);
-        // Reads LevelsUnlocked after the possible increment above, so the reported number can be
-        // curLevel + 1.
-        GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Level", PlayerPrefs.GetInt("LevelsUnlocked"));
+        // Reports the level just played.
+        GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Level", curLevel);
         
     }
     /// <summary>

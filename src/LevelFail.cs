@@ -32,7 +32,7 @@ public class LevelFail : MonoBehaviour
         msg.text = AllMsgs[(int)TrainController.instance.failTyepe];
         msg2.text = msgs2[(int)TrainController.instance.failTyepe];
         AdsManager.Instance.SetStatusWithDelay(ReachedPage.LevelFail, AdsManager.Instance.levelFailAdDelay, 0);
-        GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "Level", PlayerPrefs.GetInt("LevelsUnlocked"));
+        GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "Level", TrainController.instance.CurLevel);
     }
     void Update()
     {

@@ -1,22 +1,22 @@
 using UnityEngine;
 public class LookAt : MonoBehaviour {
 
-    Transform Traget;
+    Transform Target;
     void Start()
     {
-       Traget=  TrainController.instance.Scon.engineRb.transform;
+       Target=  TrainController.instance.Scon.engineRb.transform;
     }
 	/// <summary>
-	/// Re-reads the engine transform each frame while Traget is null or destroyed.
+	/// Re-reads the engine transform each frame while Target is null or destroyed.
 	/// </summary>
 	void Update () {
-        if (Traget)
+        if (Target)
         {
-            this.transform.LookAt(Traget);
+            this.transform.LookAt(Target);
         }
         else
         {
-            Traget = TrainController.instance.Scon.engineRb.transform;
+            Target = TrainController.instance.Scon.engineRb.transform;
         }
 	}
 }

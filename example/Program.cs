@@ -64,7 +64,7 @@ public static class Host
                 Find("LevelComplete").SetActive(true);
                 break;
             case "fail":
-                TrainController.instance.failTyepe = Enum.Parse<FailType>(words[1]);
+                TrainController.instance.failType = Enum.Parse<FailType>(words[1]);
                 Find("LevelFail").SetActive(true);
                 break;
             case "show":

@@ -29,8 +29,8 @@ public class LevelFail : MonoBehaviour
         Time.timeScale = 1;
         // The failure type cast to int indexes both arrays. AllMsgs and msgs2 need an entry for
         // every value, in the same order.
-        msg.text = AllMsgs[(int)TrainController.instance.failTyepe];
-        msg2.text = msgs2[(int)TrainController.instance.failTyepe];
+        msg.text = AllMsgs[(int)TrainController.instance.failType];
+        msg2.text = msgs2[(int)TrainController.instance.failType];
         AdsManager.Instance.SetStatusWithDelay(ReachedPage.LevelFail, AdsManager.Instance.levelFailAdDelay, 0);
         GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "Level", TrainController.instance.CurLevel);
     }

@@ -16,7 +16,7 @@ public class TrainController : MonoBehaviour
     public int CurLevel;
     public int LevelStars;
     public int TotalXP;
-    public FailType failTyepe;
+    public FailType failType;
     public SplineController Scon;
 
     void Awake()
